@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Builds the restarter, then runs it as a user does and checks what it prints.
+cd "$(dirname "$0")/.." || exit 1
+dotnet build src || { echo "0 passed, 1 failed"; exit 1; }
+bin=$PWD/src/bin/Debug/net10.0/Restarter
+passed=0; failed=0
+check() { if [ "$2" = 0 ]; then passed=$((passed + 1)); else failed=$((failed + 1)); echo "FAILED: $1"; fi; }
+
+# Missing server: the not-found message, and the program stays open until the timeout ends it.
+empty=$(mktemp -d)
+out=$(cd "$empty" && timeout 5 "$bin"); status=$?
+grep -q "Le fichier NovaEMU.exe n'a pas été trouvé !" <<< "$out" && [ $status = 124 ]
+check "missing server" $?
+rm -rf "$empty"
+
+echo "$passed passed, $failed failed"
+[ $failed = 0 ]
