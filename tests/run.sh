@@ -13,5 +13,12 @@ grep -q "Le fichier NovaEMU.exe n'a pas été trouvé !" <<< "$out" && [ $status
 check "missing server" $?
 rm -rf "$empty"
 
+# Start and restart, on one run in stubs/, beside the stand-in server that exits after a second.
+out=$(cd stubs && timeout 8 "$bin")
+grep -A1 "Démarrage de NovaEMU en cours..." <<< "$out" | grep -q "NovaEMU stand-in started"
+check "start" $?
+[ "$(grep -c "NovaEMU a bugué !" <<< "$out")" -ge 2 ] && [ "$(grep -c "NovaEMU stand-in started" <<< "$out")" -ge 3 ]
+check "restart" $?
+
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
