@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Threading;
 class Restarter 
@@ -19,6 +20,7 @@ class Restarter
 
     static void StartNova()
     {
+        start:
         try
         {
             Process p;
@@ -28,20 +30,21 @@ class Restarter
             // Any exit counts as a crash here, whatever the exit code or reason, so a deliberate
             // shutdown of the server is restarted too.
             p.WaitForExit();
+            p.Dispose();
             Console.ForegroundColor = ConsoleColor.Gray; Console.Write("["); Console.Write(DateTime.Now.ToString()); Console.Write("] ");
             Console.ForegroundColor = ConsoleColor.Red; Console.Write("NovaEMU a bugué ! Redémarrrage...\n");
             Console.ForegroundColor = ConsoleColor.Gray;
             Console.Beep();
-            // The restart is a call back into this method, so every restart nests one call deeper
+            // The restart jumps back to the start of this method, so restarts don't nest
             // and the try block never returns normally.
-            StartNova();
+            goto start;
         }
-        catch
+        catch (Exception e)
         {
             // This is reached when Start throws, for example when the file is not found.
             Console.Beep();
             Console.ForegroundColor = ConsoleColor.Gray; Console.Write("["); Console.Write(DateTime.Now.ToString()); Console.Write("] ");
-            Console.ForegroundColor = ConsoleColor.Red; Console.Write("Le fichier NovaEMU.exe n'a pas été trouvé !");
+            Console.ForegroundColor = ConsoleColor.Red; Console.Write(e is Win32Exception { NativeErrorCode: 2 } ? "Le fichier NovaEMU.exe n'a pas été trouvé !" : e.Message);
         }
         // Only reached after the catch, and keeps the console window open so the error stays
         // visible.

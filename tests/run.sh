@@ -20,5 +20,12 @@ check "start" $?
 [ "$(grep -c "NovaEMU a bugué !" <<< "$out")" -ge 2 ] && [ "$(grep -c "NovaEMU stand-in started" <<< "$out")" -ge 3 ]
 check "restart" $?
 
+# Restart, many times over: a server that exits at once, on a small stack, must not bring the restarter down.
+fast=$(mktemp -d); ln -s /bin/true "$fast/NovaEMU.exe"
+out=$(cd "$fast" && ulimit -s 256 && timeout 10 "$bin"); status=$?
+grep -q "NovaEMU a bugué !" <<< "$out" && [ $status = 124 ]
+check "many restarts" $?
+rm -rf "$fast"
+
 echo "$passed passed, $failed failed"
 [ $failed = 0 ]
